@@ -9,6 +9,20 @@ namespace H_3D_Engine
         public int Y;
     }
 
+    public struct GVerts3D
+    {
+        public float X;
+        public float Y;
+        public float Z;
+    }
+
+    public struct tri_angle
+    {
+        public int p1;
+        public int p2;
+        public int p3;
+    }
+
     public enum RenderType
     {
         DotsR = 1,
@@ -99,7 +113,7 @@ namespace H_3D_Engine
         public void Clear(Color c)
         {        
             // Create the graphics context.
-            mb = new Bitmap(HWidth, HHeight, PixelFormat.Format16bppRgb555);
+            mb = new Bitmap(HWidth, HHeight, PixelFormat.Format32bppRgb);
             tdc = Graphics.FromImage(mb);
             // Clear back buffer
             tdc.Clear(c);
@@ -115,7 +129,7 @@ namespace H_3D_Engine
             Pen pn = new Pen(Color.Firebrick);
             int x, y, ip1, ip2, ip3;
 
-            for (int i = 0; i < index.Length - 1; i++)
+            for (int i = 0; i < index.Length; i++)
             {
 
                 #region Matrix Mul...

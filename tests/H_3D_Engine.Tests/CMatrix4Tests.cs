@@ -1,0 +1,42 @@
+using Xunit;
+
+namespace H_3D_Engine.Tests
+{
+    public class CMatrix4Tests
+    {
+        // m applied to the column vector (x, y, z, 1), upper three rows.
+        static float[] Apply(CMatrix4 m, float x, float y, float z)
+        {
+            float[] r = new float[3];
+            for (int row = 0; row < 3; row++)
+                r[row] = m._Mat[row * 4] * x + m._Mat[row * 4 + 1] * y + m._Mat[row * 4 + 2] * z + m._Mat[row * 4 + 3];
+            return r;
+        }
+
+        [Fact]
+        public void RotateZOfNinetyDegreesTakesTheXAxisOntoTheYAxis()
+        {
+            CMatrix4 r = new CMatrix4();
+            r.RotateZ(CMatrix4.ToRadian(90));
+
+            float[] v = Apply(r, 1, 0, 0);
+
+            Assert.Equal(0, v[0], 5);
+            Assert.Equal(1, v[1], 5);
+            Assert.Equal(0, v[2], 5);
+        }
+
+        [Fact]
+        public void TranslationTimesRotationRotatesFirstThenMoves()
+        {
+            CMatrix4 r = new CMatrix4(), t = new CMatrix4();
+            r.RotateZ(CMatrix4.ToRadian(90));
+            t.Translate(new GVerts3D { X = 10, Y = 0, Z = 0 });
+
+            float[] v = Apply(t * r, 1, 0, 0);
+
+            Assert.Equal(10, v[0], 5);
+            Assert.Equal(1, v[1], 5);
+        }
+    }
+}
