@@ -41,6 +41,7 @@ namespace H_3D_Engine
         public void Scale( float s)
         {
             LoadIdentity(s);
+            _Mat[15] = 1;
         }
 
         /// <summary>
@@ -51,9 +52,9 @@ namespace H_3D_Engine
         {
             LoadIdentity(1);
             _Mat[5] = (float)Math.Cos(degree); 
-            _Mat[6] = (float)Math.Sin(degree);
+            _Mat[6] = (float)(-Math.Sin(degree));
             _Mat[9] = (float) Math.Sin(degree); 
-            _Mat[10] =  (float)(-Math.Cos(degree));
+            _Mat[10] =  (float)Math.Cos(degree);
         }
 
         public void RotateY(double degree)
@@ -61,17 +62,17 @@ namespace H_3D_Engine
             LoadIdentity(1);
             _Mat[0] = (float)Math.Cos(degree); 
             _Mat[2] = (float)Math.Sin(degree);
-            _Mat[8] = (float)Math.Sin(degree);
-            _Mat[10] = (float)(-Math.Cos(degree));
+            _Mat[8] = (float)(-Math.Sin(degree));
+            _Mat[10] = (float)Math.Cos(degree);
         }
 
         public void RotateZ(double degree)
         {
             LoadIdentity(1);
             _Mat[0] = (float)Math.Cos(degree);
-            _Mat[1] = (float)Math.Sin(degree);
+            _Mat[1] = (float)(-Math.Sin(degree));
             _Mat[4] = (float)Math.Sin(degree); 
-            _Mat[5] = (float)(-Math.Cos(degree));
+            _Mat[5] = (float)Math.Cos(degree);
         }
 
         /// <summary>
