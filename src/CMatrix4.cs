@@ -48,31 +48,31 @@ namespace H_3D_Engine
         /// Math.Cos and Math.Sin take radians, so pass ToRadian for a value in degrees; for
         /// example, ToRadian(90) ≈ 1.5708.
         /// </summary>
-        public void RotateX(double degree)
+        public void RotateX(double radian)
         {
             LoadIdentity(1);
-            _Mat[5] = (float)Math.Cos(degree); 
-            _Mat[6] = (float)(-Math.Sin(degree));
-            _Mat[9] = (float) Math.Sin(degree); 
-            _Mat[10] =  (float)Math.Cos(degree);
+            _Mat[5] = (float)Math.Cos(radian); 
+            _Mat[6] = (float)(-Math.Sin(radian));
+            _Mat[9] = (float) Math.Sin(radian); 
+            _Mat[10] =  (float)Math.Cos(radian);
         }
 
-        public void RotateY(double degree)
+        public void RotateY(double radian)
         {
             LoadIdentity(1);
-            _Mat[0] = (float)Math.Cos(degree); 
-            _Mat[2] = (float)Math.Sin(degree);
-            _Mat[8] = (float)(-Math.Sin(degree));
-            _Mat[10] = (float)Math.Cos(degree);
+            _Mat[0] = (float)Math.Cos(radian); 
+            _Mat[2] = (float)Math.Sin(radian);
+            _Mat[8] = (float)(-Math.Sin(radian));
+            _Mat[10] = (float)Math.Cos(radian);
         }
 
-        public void RotateZ(double degree)
+        public void RotateZ(double radian)
         {
             LoadIdentity(1);
-            _Mat[0] = (float)Math.Cos(degree);
-            _Mat[1] = (float)(-Math.Sin(degree));
-            _Mat[4] = (float)Math.Sin(degree); 
-            _Mat[5] = (float)Math.Cos(degree);
+            _Mat[0] = (float)Math.Cos(radian);
+            _Mat[1] = (float)(-Math.Sin(radian));
+            _Mat[4] = (float)Math.Sin(radian); 
+            _Mat[5] = (float)Math.Cos(radian);
         }
 
         /// <summary>
