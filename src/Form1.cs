@@ -74,7 +74,7 @@ namespace H_3D_Engine
                 case Keys.PageUp: tz -= 10; break;
                 case Keys.PageDown: tz += 10; break;
             }
-            h3d.Trnslate(tx, ty, tz);
+            h3d.Translate(tx, ty, tz);
             Invalidate();
         }
 

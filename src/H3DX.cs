@@ -81,7 +81,7 @@ namespace H_3D_Engine
         /// <summary>
         /// This offset is added after the matrix product, so it is never rotated.
         /// </summary>
-        public void Trnslate(int x,int y, int z)
+        public void Translate(int x,int y, int z)
         {
             tx = x;
             ty = y;
@@ -156,10 +156,10 @@ namespace H_3D_Engine
                 }
                 #endregion
 
-                #region 3D --> 2D Poerpective Projection
-                vs[0] = Project2DD(vr[0]);
-                vs[1] = Project2DD(vr[1]);
-                vs[2] = Project2DD(vr[2]);
+                #region 3D --> 2D Perspective Projection
+                vs[0] = Project2D(vr[0]);
+                vs[1] = Project2D(vr[1]);
+                vs[2] = Project2D(vr[2]);
                 #endregion
 
                 #region Render 2D projected triangles           
@@ -203,7 +203,7 @@ namespace H_3D_Engine
         /// HWidth/2 of 320 gives 420. Z is truncated to int first. A zero denominator becomes 1,
         /// and a z above Lens flips the point through the centre.
         /// </summary>
-        private GVerts2D Project2DD(GVerts3D Verts)
+        private GVerts2D Project2D(GVerts3D Verts)
         {
             GVerts2D v2d = new GVerts2D();
             float zp, i;
