@@ -135,9 +135,9 @@ namespace H_3D_Engine
                 #region Matrix Mul...
                 // Every p1, p2 and p3 must be a valid index into HVerts.
                 if (HMat !=null && index != null )                
-                {       ip1 = (int)index[i].p1;
-                        ip2 = (int)index[i].p2;
-                        ip3 = (int)index[i].p3;   
+                {       ip1 = index[i].p1;
+                        ip2 = index[i].p2;
+                        ip3 = index[i].p3;   
                         #region 3D Matrix Multiplication  
                         // Only the upper three rows are used, so _Mat[12..15] are ignored and
                         // there is no divide by w.
